@@ -1,0 +1,28 @@
+using System;
+
+using RENBEBEX.TalveVia.Types.DataTypes;
+
+namespace RENBEBEX.TalveVia.Client.Data
+{
+    public sealed class AdminRecordDataStore : DataStore<AdministrationRecords>
+    {
+        private const string BACKING_FILE_PATH = @"Residents\{0:D}\AdminRecord.xml";
+
+        private long m_residentID;
+
+        public AdminRecordDataStore(long residentID)
+        {
+            m_residentID = residentID;
+        }
+
+        protected override string DataFileName
+        {
+            get { return String.Format(BACKING_FILE_PATH, m_residentID); }
+        }
+
+        protected override void InitializeNewDocument(AdministrationRecords doc)
+        {
+            doc.lastUpdated = this.CreateLastUpdatedValue();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace MivaTo.Enums {
+    public enum DataType { 
+        AdminHistory,
+        Demographics,
+        NursingInstructions,
+        PhysicianOrders,
+        UnitList,
+        ResidentIndex,
+        RehabTreatmentHistory
+    }
+}
