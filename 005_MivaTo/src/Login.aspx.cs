@@ -7,10 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using System.Xml;
-using DomainModel.DataAccess.EntityAccess;
 using DomainModel.BusinessLogic.TalveViaUser;
 using System.Security.Cryptography;
-using MivaTo.DataContainers;
 
 
 namespace MivaTo

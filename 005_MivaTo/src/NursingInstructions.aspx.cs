@@ -6,8 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using DomainModel.BusinessLogic.TalveViaOrder;
-using DomainModel.Shared;
 using System.Xml.XPath;
 
 namespace MivaTo

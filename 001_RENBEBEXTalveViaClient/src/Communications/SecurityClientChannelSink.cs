@@ -95,6 +95,14 @@ namespace RENBEBEX.TalveVia.Client.Communications
 
 			// Send the message through to the remainder of the channel sink chain.
 			m_nextSink.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
+
+			// Mono's binary formatter never closes the response stream, which keeps the HTTP
+			// connection busy until the channel runs out of connections: hand back a copy.
+			MemoryStream response = new MemoryStream();
+			responseStream.CopyTo(response);
+			responseStream.Close();
+			response.Position = 0;
+			responseStream = response;
 		}
 
 		#endregion

@@ -22,9 +22,9 @@ namespace RENBEBEX.TalveVia.Client.Data
 		{
 			get
 			{
-				// Joins with a backslash, so DataRootPath should not end in one; a root of C:\Data
-				// and a name of Residents\42\Demos.xml give C:\Data\Residents\42\Demos.xml.
-				return string.Format("{0}\\{1}", DataRootPath, this.DataFileName);
+				// The name's backslashes become this system's separator; a root of C:\Data and a
+				// name of Residents\42\Demos.xml give C:\Data\Residents\42\Demos.xml.
+				return Path.Combine(DataRootPath, this.DataFileName.Replace('\\', Path.DirectorySeparatorChar));
 			}
 		}
 
@@ -128,15 +128,14 @@ namespace RENBEBEX.TalveVia.Client.Data
 
 		/// <summary>
 		/// Ensures that the directory part of a given file path exists, creating it when necessary.
-		/// This code assumes Windows directory separation characters ('\\').  Not robust enough to handle other types of directory separators.
 		/// </summary>
 		/// <param name="path">The file path to operate on.  The expected format of the path is &lt;directory&gt;\&lt;filename&gt;.</param>
 		protected virtual void EnsureDirectory(string path)
 		{
 			// Find the directory part of the path.
-			int index = path.LastIndexOf('\\');
+			int index = path.LastIndexOf(Path.DirectorySeparatorChar);
 
-			// A path with no backslash, or one that starts with one, creates no directory.
+			// A path with no separator, or one that starts with one, creates no directory.
 			if (index > 0)
 			{
 				// And ensure that the directory exists.

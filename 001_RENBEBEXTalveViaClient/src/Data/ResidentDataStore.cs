@@ -41,9 +41,7 @@ namespace RENBEBEX.TalveVia.Client.Data
 		public void Purge()
 		{
 			string dataDir = string.Format(RESIDENT_DATA_DIRECTORY, m_residentID);
-			// No separator is added here, unlike DataFile, so the resident folder is found only if
-			// DataRootPath ends in a backslash.
-			string absoluteDir = string.Format("{0}{1}", this.DataRootPath, dataDir);
+			string absoluteDir = Path.Combine(this.DataRootPath, dataDir.Replace('\\', Path.DirectorySeparatorChar));
 
 			// Ensure that the directory for the resident exists first, before attempting to delete it.
 			if (Directory.Exists(absoluteDir))

@@ -79,7 +79,6 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 
 		/// <summary>
 		/// Ensures that the directory part of a given file path exists, creating it when necessary.
-		/// This code assumes Windows directory separation characters ('\\').  Not robust enough to handle other types of directory separators.
 		/// </summary>
 		/// <param name="path">The file path to operate on.  The expected format of the path is &lt;directory&gt;\&lt;filename&gt;.</param>
 		protected static void EnsureDirectory(string path)
@@ -89,13 +88,12 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 
 		/// <summary>
 		/// Ensures that the directory part of a given file path exists, creating it when necessary.
-		/// This code assumes Windows directory separation characters ('\\').  Not robust enough to handle other types of directory separators.
 		/// </summary>
 		/// <param name="path">The file path to operate on.  The expected format of the path is &lt;directory&gt;\&lt;filename&gt;.</param>
 		protected static void EnsureDirectory(string path, bool ensureEncrypted)
 		{
 			// Find the directory part of the path.
-			int index = path.LastIndexOf('\\');
+			int index = path.LastIndexOf(Path.DirectorySeparatorChar);
 
 			if (index > 0)
 			{

@@ -49,8 +49,8 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
                    );
             }
 
-            // Relative paths are joined to the data root with a backslash.
-            filePath = string.Format("{0}\\{1}", DataRootPath, filePath);
+            // The relative path's backslashes become this system's separator.
+            filePath = Path.Combine(DataRootPath, filePath.Replace('\\', Path.DirectorySeparatorChar));
             EnsureDirectory(filePath);
             // The old file is deleted first because OpenOrCreate does not truncate; a shorter
             // report would otherwise keep trailing bytes of the old one.
