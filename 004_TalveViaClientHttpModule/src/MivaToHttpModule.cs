@@ -36,29 +36,30 @@ namespace TalveVia.Client.HttpModule
 
         private void CheckValidSession(HttpApplication httpApp)
         {
+            string page = VirtualPathUtility.GetFileName(httpApp.Context.Request.FilePath) ?? string.Empty;
+            page = page.ToUpperInvariant();
+            if (page.EndsWith("LOGIN.ASPX", StringComparison.Ordinal) || page.EndsWith("DEFAULT.ASPX", StringComparison.Ordinal))
+            {
+                //Don't do anything if the page is Login.aspx or Default.aspx, whether or not the
+                //session is new: Mono keeps a session that holds nothing, so it is new only once.
+                return;
+            }
+
             //Check if a new session id was generated.
             if (httpApp.Session.IsNewSession)
             {
-                string page = VirtualPathUtility.GetFileName(httpApp.Context.Request.FilePath) ?? string.Empty;
-                page = page.ToUpperInvariant();
-                if (page.EndsWith("LOGIN.ASPX", StringComparison.Ordinal) || page.EndsWith("DEFAULT.ASPX", StringComparison.Ordinal))
-                {
-                    //Don't do anything if the page is Login.aspx or Default.aspx
-                    return;
-                }
-
                 string Cookie = httpApp.Request.Headers["Cookie"];
                 if (Cookie != null && Cookie.ToUpper().IndexOf("ASP.NET_SESSIONID") >= 0)
                 {
                     //Not a First Request to Login.Redirect to login page with expired message
-                    httpApp.Response.Redirect("~/Pages/login.aspx?Expired=true");
+                    httpApp.Response.Redirect("~/Pages/Login.aspx?Expired=true");
                     httpApp.Response.End();
                     return;
                 }
                 else
                 {
                     //First Request to Login.Redirect to login page 
-                    httpApp.Response.Redirect("~/Pages/login.aspx");
+                    httpApp.Response.Redirect("~/Pages/Login.aspx");
                     httpApp.Response.End();
                     return;
                 }
@@ -72,7 +73,7 @@ namespace TalveVia.Client.HttpModule
                 {
                     //redirect to your login page;
 
-                    httpApp.Response.Redirect("login.aspx");
+                    httpApp.Response.Redirect("Login.aspx");
                     httpApp.Response.End();
                 }
             }

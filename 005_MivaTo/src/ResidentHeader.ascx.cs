@@ -184,7 +184,7 @@ namespace MivaTo
 
         protected string GetFacilityName()
         {
-            return XmlDataSourceHelper.GetFacilityName(MapPath(@"~\"));
+            return XmlDataSourceHelper.GetFacilityName(MapPath("~/"));
         }
 
         #endregion

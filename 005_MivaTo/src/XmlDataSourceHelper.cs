@@ -154,7 +154,7 @@ namespace MivaTo {
         public static string GetFacilityName(string fileRoot) {
             XmlDocument document = new XmlDocument();
             document.XmlResolver = null;
-            document.Load(fileRoot + "\\EncryptedData\\SiteInfo.xml");
+            document.Load(Path.Combine(fileRoot, "EncryptedData", "SiteInfo.xml"));
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(document.NameTable);
             nsmgr.AddNamespace("ns0", "http://interfaces.zenleza.com/TalveVia/SiteInfo.xsd");
             return document.SelectSingleNode("//ns0:SiteInfo/ns0:Facility", nsmgr).Attributes["name"].Value;
@@ -165,9 +165,7 @@ namespace MivaTo {
         }
 
         public static XmlNode GetUsersNode(Page page, string userName) {
-            string fileNameRoot = page.MapPath("~\\");
-            fileNameRoot = (fileNameRoot.EndsWith("\\") ? fileNameRoot : fileNameRoot + "\\");
-            string userFileName = fileNameRoot + @"EncryptedData\Users\users.xml";
+            string userFileName = page.MapPath("~/EncryptedData/Users/Users.xml");
 
             XmlDocument document = new XmlDocument();
             document.XmlResolver = null;
@@ -217,24 +215,24 @@ namespace MivaTo {
             string typeFileName = null;
             switch (dt) {
                 case DataType.AdminHistory:
-                    typeFileName = "adminrecord";
+                    typeFileName = "AdminRecord";
                     break;
                 case DataType.Demographics:
-                    typeFileName = "demos";
+                    typeFileName = "Demos";
                     break;
                 case DataType.NursingInstructions:
-                    typeFileName = "nursinginstructions";
+                    typeFileName = "NursingInstructions";
                     break;
                 case DataType.PhysicianOrders:
-                    typeFileName = "orders";
+                    typeFileName = "Orders";
                     break;
                 case DataType.RehabTreatmentHistory:
-                    typeFileName = "rehabtreatmentrecords";
+                    typeFileName = "RehabTreatmentRecords";
                     break;
             }
 
             if (dt == DataType.UnitList) {
-                return string.Format("~/EncryptedData/Users/users.xml");
+                return string.Format("~/EncryptedData/Users/Users.xml");
             } else if (dt == DataType.ResidentIndex) {
                 return string.Format("~/EncryptedData/Residents/ResidentIndex.xml");
             } else {
