@@ -56,7 +56,7 @@ namespace MivaTo
             {
                 visibleState = new RehabClarificationUIVisibleState();
             }
-            else if (orderType == "Rehab")
+            else if (orderType == "Rehabilitation")
             {
                 visibleState = new RehabUIVisibleState();
             }

@@ -37,10 +37,10 @@ namespace MivaTo
                 ResidentID,
                 Enums.DataType.RehabTreatmentHistory);
 
-            //Filter on the RehabOrderID
+            //Filter on the RehabOrderID, passed as the OriginatingOrderID
             XmlDataSourceHelper.FilterRehabTreatmentHistoryByOrder(
                 RehabTreatmentData, 
-                Request.Params["RehabOrderID"]);
+                Request.Params["OriginatingOrderID"]);
         }
 
         protected override UserPermission PermissionRequired
