@@ -301,7 +301,7 @@ namespace MivaTo {
                 int i = 0;
                 List<string> temporarilyCreatedFiles = new List<string>(files.Length);
                 foreach (string fileToZip in files) {
-                    string temporaryFileName = string.Format("{0}\\{1}_{2}", MapPath("~\\Temp"), (++i).ToString("0000#"), Path.GetFileName(fileToZip));
+                    string temporaryFileName = Path.Combine(MapPath("~/Temp"), string.Format("{0}_{1}", (++i).ToString("0000#"), Path.GetFileName(fileToZip)));
                     File.Copy(fileToZip, temporaryFileName, true);
                     temporarilyCreatedFiles.Add(temporaryFileName);
 
