@@ -5,7 +5,6 @@
   <xsl:template match="/">
     <AdministrationRecords>
       <xsl:for-each select="a:AdministrationRecords/a:AdministrationRecord">
-        <xsl:sort select="@windowStartOn" order="descending" />
         <AdministrationRecord id="{@id}" originatingOrderID="{@originatingOrderID}" administrationStatus="{@administrationStatus}"
             type="{@type}" windowStartOn="{@windowStartOn}" windowEndOn="{@windowEndOn}" date="{@date}"
             correctedAdminHxID="{@correctedAdminHxID}" />
