@@ -21,7 +21,7 @@ namespace DomainModel.Core.Common.Utility.Zip
         }
 
         /// <summary>
-        /// When false, each entry is named by the file's name alone.
+        /// When false, each entry is named by the file's name alone, not by the path it was added by.
         /// </summary>
         public bool UseFullyQualifiedPaths { get; set; }
 
@@ -49,9 +49,7 @@ namespace DomainModel.Core.Common.Utility.Zip
             {
                 foreach (string fileName in m_files)
                 {
-                    string entryName = this.UseFullyQualifiedPaths
-                        ? Path.GetFullPath(fileName).TrimStart(Path.DirectorySeparatorChar)
-                        : Path.GetFileName(fileName);
+                    string entryName = this.UseFullyQualifiedPaths ? fileName : Path.GetFileName(fileName);
                     using (Stream entry = archive.CreateEntry(entryName).Open())
                     using (FileStream input = File.OpenRead(fileName))
                     {
