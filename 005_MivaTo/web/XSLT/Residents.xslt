@@ -4,11 +4,14 @@
     xmlns:ri="http://interfaces.zenleza.com/TalveVia/ResidentIndex.xsd">
   <xsl:template match="/">
     <Residents>
-      <xsl:for-each select="ri:ResidentIndex/ri:ResidentIndexItem">
-        <xsl:sort select="@lastName" />
-        <xsl:sort select="@firstName" />
-        <Resident id="{@id}" residentName="{concat(@lastName, ', ', @firstName)}" unit="{@unit}" />
-      </xsl:for-each>
+      <xsl:apply-templates select="ri:ResidentIndex" />
     </Residents>
+  </xsl:template>
+  <xsl:template match="ri:ResidentIndex">
+    <xsl:for-each select="ri:ResidentIndexItem">
+      <xsl:sort select="@lastName" />
+      <xsl:sort select="@firstName" />
+      <Resident id="{@id}" residentName="{concat(@lastName, ', ', @firstName)}" unit="{@unit}" />
+    </xsl:for-each>
   </xsl:template>
 </xsl:stylesheet>
