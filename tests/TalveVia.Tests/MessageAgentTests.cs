@@ -34,6 +34,12 @@ namespace TalveVia.Tests
             Assert.Equal(new long[] { 43 }, Read<ResidentIndex>("Residents/ResidentIndex.xml").ResidentIndexItem.Select(item => item.id));
             Assert.False(Directory.Exists(PathOf("Residents/42")));
             Assert.True(File.Exists(PathOf("Residents/43/Demos.xml")));
+
+            // Once the index is empty, a delete still purges the resident's own data.
+            Process(new ResidentDeleteWorkItem { ResidentID = 43 });
+            Process(WithPayload(new OrderUpdateWorkItem<Order>(), new Order { id = 1, residentID = 46 }));
+            Process(new ResidentDeleteWorkItem { ResidentID = 46 });
+            Assert.False(Directory.Exists(PathOf("Residents/46")));
         }
 
         [Fact]
@@ -163,10 +169,10 @@ namespace TalveVia.Tests
         {
             Process(new ReportItem { ResidentID = 42, Type = ReportType.CnaAssignements, Data = new byte[] { 1, 2, 3, 4, 5 } });
             Process(new ReportItem { ResidentID = 42, Type = ReportType.CnaAssignements, Data = new byte[] { 9, 8 } });
-            Process(new ReportItem { ResidentID = 42, Type = ReportType.AllergyReport, Data = new byte[] { 7 } });
+            Process(new ReportItem { ResidentID = 42, Type = ReportType.TreatmentAdministrationRecord, Data = new byte[] { 7 } });
 
             Assert.Equal(new byte[] { 9, 8 }, File.ReadAllBytes(PathOf("Residents/42/Forms/CNAAssignments-42.pdf")));
-            Assert.Equal(new byte[] { 7 }, File.ReadAllBytes(PathOf("Residents/42/Forms/AllergyReport-42.pdf")));
+            Assert.Equal(new byte[] { 7 }, File.ReadAllBytes(PathOf("Residents/42/Forms/TreatmentAdministrationRecord-42.pdf")));
             Assert.Throws<NotSupportedException>(() => Process(new ReportItem { ResidentID = 42, Type = (ReportType)99, Data = new byte[1] }));
         }
 

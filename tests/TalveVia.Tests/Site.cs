@@ -177,7 +177,7 @@ namespace TalveVia.Tests
 
             DataRoot.Process(new ReportItem { ResidentID = 42, Type = ReportType.CnaAssignements, Data = new byte[] { 37, 80, 68, 70, 42 } });
             DataRoot.Process(new ReportItem { ResidentID = 43, Type = ReportType.CnaAssignements, Data = new byte[] { 37, 80, 68, 70, 43 } });
-            File.WriteAllBytes(DataRoot.PathOf("Residents/42/Forms/MedicationAdministrationRecord-42.pdf"), new byte[] { 37, 80, 68, 70, 77 });
+            DataRoot.Process(new ReportItem { ResidentID = 42, Type = ReportType.MedicationAdministrationRecord, Data = new byte[] { 37, 80, 68, 70, 77 } });
         }
 
         public void Dispose()

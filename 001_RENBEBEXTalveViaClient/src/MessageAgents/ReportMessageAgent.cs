@@ -11,8 +11,8 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 
 
         /// <summary>
-        /// Argument 0 is the report type name and argument 1 the resident ID, e.g. AllergyReport
-        /// and 42 give Residents\42\Forms\AllergyReport-42.pdf.
+        /// Argument 0 is the report type name and argument 1 the resident ID, e.g. MedicationAdministrationRecord
+        /// and 42 give Residents\42\Forms\MedicationAdministrationRecord-42.pdf.
         /// </summary>
         private const string ADMIN_RECORD_FORM_PATH = @"Residents\{1:D}\Forms\{0}-{1:D}.pdf";
         private const string CNA_ASSIGNMENTS_FORM_PATH = @"Residents\{0:D}\Forms\CNAAssignments-{0:D}.pdf";
@@ -29,9 +29,9 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
             string filePath;
             switch (item.Type)
             {
-                case ReportType.FaceSheetReport:
-                case ReportType.ResidentInfoReport:
-                case ReportType.AllergyReport:
+                case ReportType.MedicationAdministrationRecord:
+                case ReportType.TreatmentAdministrationRecord:
+                case ReportType.AncillaryAdministrationRecord:
                     filePath = string.Format(
                         ADMIN_RECORD_FORM_PATH,
                         item.Type.ToString(),

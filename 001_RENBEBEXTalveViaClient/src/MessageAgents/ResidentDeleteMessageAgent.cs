@@ -22,10 +22,9 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 
             ResidentIndexDataStore store = new ResidentIndexDataStore();
             ResidentIndex index = store.Open();
-            // When the index is empty the method returns early, so the resident data is not purged
-            // either.
             if (index.ResidentIndexItem == null || index.ResidentIndexItem.Length == 0)
             {
+                new ResidentDataStore(wi.ResidentID).Purge();
                 return;
             }
 

@@ -4,9 +4,9 @@ namespace RENBEBEX.TalveVia.Types.DTOs
 {
     public enum ReportType
     {
-        FaceSheetReport,
-        ResidentInfoReport,
-        AllergyReport,
+        MedicationAdministrationRecord,
+        TreatmentAdministrationRecord,
+        AncillaryAdministrationRecord,
         CnaAssignements
     }
 
