@@ -18,9 +18,17 @@ namespace TalveVia.Tests
     {
         protected DataRoot()
         {
-            if (Directory.Exists(Root))
-                Directory.Delete(Root, true);
-            Directory.CreateDirectory(Root);
+            Empty(Root);
+        }
+
+        /// <summary>
+        /// Creates the folder, or deletes all that it holds.
+        /// </summary>
+        public static void Empty(string folder)
+        {
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Directory.CreateDirectory(folder);
         }
 
         public static string Root

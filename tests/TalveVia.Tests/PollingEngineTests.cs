@@ -57,9 +57,7 @@ namespace TalveVia.Tests
         private static string WorkItemFolder(string name, params WorkItem[] items)
         {
             string folder = PathOf("../" + name);
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
-            Directory.CreateDirectory(folder);
+            Empty(folder);
             for (int i = 0; i < items.Length; i++)
             {
                 using (StreamWriter writer = new StreamWriter(Path.Combine(folder, string.Format("{0:00}.xml", i))))

@@ -35,8 +35,7 @@ namespace TalveVia.Tests
             string main = Path.GetFullPath("../../../../..");
             WriteData();
             m_webRoot = Path.Combine(Path.GetTempPath(), "mivato-test-web");
-            if (Directory.Exists(m_webRoot))
-                Directory.Delete(m_webRoot, true);
+            DataRoot.Empty(m_webRoot);
             Copy(Path.Combine(main, "005_MivaTo", "web"), m_webRoot);
             Copy(DataRoot.Root, Path.Combine(m_webRoot, "EncryptedData"));
 
@@ -100,8 +99,7 @@ namespace TalveVia.Tests
         /// </summary>
         private static void WriteData()
         {
-            if (Directory.Exists(DataRoot.Root))
-                Directory.Delete(DataRoot.Root, true);
+            DataRoot.Empty(DataRoot.Root);
             DataRoot.Process(DataRoot.WithPayload(new SiteInfoUpdateWorkItem(), new SiteInfo { Facility = new Facility { name = "Sunny Acres" } }));
             // The MD5 hex of "nurse" and of "aide".
             DataRoot.Process(DataRoot.WithPayload(new UserUpdateWorkItem(), new User

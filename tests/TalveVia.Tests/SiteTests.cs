@@ -12,6 +12,8 @@ namespace TalveVia.Tests
     {
         private const string CONTENT = "ctl00$TalveViaContent$";
         private const string ROW_LINKS = "ResidentID=\\d+\">([^<]*)</a>";
+        private const string OPTION_VALUES = "<option (?:selected=\"selected\" )?value=\"([^\"]*)\"";
+        private const string ROW_COLOURS = "<tr style=\"background-color:(\\w+);\"";
 
         private readonly Site m_site;
 
@@ -63,7 +65,7 @@ namespace TalveVia.Tests
             using (Browser browser = new Browser())
             {
                 browser.LogIn("nurse", "nurse");
-                Assert.Equal(new[] { "North", "South" }, browser.All("<option (?:selected=\"selected\" )?value=\"([^\"]*)\""));
+                Assert.Equal(new[] { "North", "South" }, browser.All(OPTION_VALUES));
                 Assert.Equal(new[] { "Kask, Mari", "Kuusk, Jaan" }, browser.All(ROW_LINKS));
 
                 string unit = CONTENT + "ddlUnits";
@@ -118,7 +120,7 @@ namespace TalveVia.Tests
             using (Browser browser = new Browser())
             {
                 browser.LogIn("nurse", "nurse").Get("Pages/PhysicianOrders.aspx?ResidentID=42");
-                Assert.Equal(new[] { "All", "Medication", "Rehabilitation", "Diet" }, browser.All("<option (?:selected=\"selected\" )?value=\"([^\"]*)\""));
+                Assert.Equal(new[] { "All", "Medication", "Rehabilitation", "Diet" }, browser.All(OPTION_VALUES));
                 Assert.Equal(new[] { "Held", "Future Hold", "", "", "" }, browser.All("alt='([^']*)'"));
                 Assert.Equal(new[] { "DURDetail.aspx?ResidentID=42&OrderID=500" }, browser.All("popUp\\('(DURDetail[^']*)'"));
                 Assert.Contains("Intensity:&nbsp;</span>5x weekly", browser.Html);
@@ -168,7 +170,7 @@ namespace TalveVia.Tests
 
                 browser.Get("Pages/AdminRecordDetails.aspx?ResidentID=42&OriginatingOrderID=500&Description=Warfarin&Schedule=Daily");
                 browser.PostBack(browser.All("__doPostBack\\(&#39;(gridView\\$ctl\\d+\\$lnkButtonStatus)&#39;")[0]);
-                Assert.Equal(new[] { "White", "White", "White", "LightGrey", "White" }, browser.All("<tr style=\"background-color:(\\w+);\""));
+                Assert.Equal(new[] { "White", "White", "White", "LightGrey", "White" }, browser.All(ROW_COLOURS));
                 Assert.Contains("<td>Standard</td>", browser.All("(<table[^>]*id=\"detailsView\".*?</table>)").Single());
             }
         }
@@ -189,11 +191,11 @@ namespace TalveVia.Tests
 
                 browser.PostBack(string.Empty, buttons[0] + ".x", "1", buttons[0] + ".y", "1");
                 Assert.Equal(new[] { "Treatment", "Therapist", "Treatment On", "Session", "Procedure", "Modifiers", "Entered On", "Minutes" }, browser.All(detailRows));
-                Assert.Equal(new[] { "LightGrey", "White" }, browser.All("<tr style=\"background-color:(\\w+);\""));
+                Assert.Equal(new[] { "LightGrey", "White" }, browser.All(ROW_COLOURS));
 
                 browser.PostBack(string.Empty, buttons[1] + ".x", "1", buttons[1] + ".y", "1");
                 Assert.Equal(new[] { "Treatment", "Therapist", "Treatment On", "Session", "Discipline", "Entered On", "Reason", "Comments" }, browser.All(detailRows));
-                Assert.Equal(new[] { "White", "LightGrey" }, browser.All("<tr style=\"background-color:(\\w+);\""));
+                Assert.Equal(new[] { "White", "LightGrey" }, browser.All(ROW_COLOURS));
             }
         }
 
@@ -203,7 +205,7 @@ namespace TalveVia.Tests
             using (Browser browser = new Browser())
             {
                 browser.LogIn("nurse", "nurse").Get("Pages/NursingInstructions.aspx?ResidentID=42");
-                Assert.Equal(new[] { "All", "Mobility", "Diet" }, browser.All("<option (?:selected=\"selected\" )?value=\"([^\"]*)\""));
+                Assert.Equal(new[] { "All", "Mobility", "Diet" }, browser.All(OPTION_VALUES));
                 string type = CONTENT + "ddlNursingInstructionTypes";
                 browser.PostBack(type, type, "Diet");
                 Assert.Equal(new[] { "Thickened fluids?" }, browser.All("400\\)\">([^<]*)</a>"));
@@ -222,7 +224,7 @@ namespace TalveVia.Tests
                 browser.LogIn("nurse", "nurse").Get("Pages/Forms.aspx");
                 string formsPage = browser.Html;
                 string unit = CONTENT + "ddlUnits", resident = CONTENT + "ddlResidents", form = CONTENT + "ddlReports", run = CONTENT + "btnRun";
-                Assert.Equal(new[] { "North", "South", "", "42", "43", "0", "4", "1", "2", "3" }, browser.All("<option (?:selected=\"selected\" )?value=\"([^\"]*)\""));
+                Assert.Equal(new[] { "North", "South", "", "42", "43", "0", "4", "1", "2", "3" }, browser.All(OPTION_VALUES));
 
                 browser.PostBack(resident, unit, "North", resident, "43", form, "2");
                 Assert.Contains("The file does not exist.", browser.Html);
@@ -230,7 +232,7 @@ namespace TalveVia.Tests
                 Assert.Equal("text/html", browser.Response.Content.Headers.ContentType.MediaType);
 
                 browser.PostBack(unit, unit, "South", resident, "", form, "0");
-                Assert.Equal(new[] { "North", "South", "", "45", "44", "0", "4", "1", "2", "3" }, browser.All("<option (?:selected=\"selected\" )?value=\"([^\"]*)\""));
+                Assert.Equal(new[] { "North", "South", "", "45", "44", "0", "4", "1", "2", "3" }, browser.All(OPTION_VALUES));
 
                 string[][] downloads =
                 {
