@@ -73,7 +73,7 @@ namespace TalveVia.Client.HttpModule
                 {
                     //redirect to your login page;
 
-                    httpApp.Response.Redirect("Login.aspx");
+                    httpApp.Response.Redirect("~/Pages/Login.aspx");
                     httpApp.Response.End();
                 }
             }

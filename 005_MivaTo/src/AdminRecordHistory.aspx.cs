@@ -78,11 +78,11 @@ namespace MivaTo
             url = string.Format(
                 url,
                 GenerateDetailsPageLink(),
-                ResidentID,
-                Eval("type"),
+                EncodeUrlParameter(ResidentID),
+                EncodeUrlParameter(Eval("type").ToString()),
                 Eval("originatingOrderID"),
-                Eval("description"),
-                Eval("schedule"));
+                EncodeScriptString(Eval("description")),
+                EncodeScriptString(Eval("schedule")));
 
             return url;
         }

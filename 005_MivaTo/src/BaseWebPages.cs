@@ -102,7 +102,7 @@ namespace MivaTo
             if (permission == UserPermission.None)
                 return true;
 
-            UserPermission usersPermissions = (UserPermission)Session["UserPermissions"];
+            UserPermission usersPermissions = (UserPermission)(Session["UserPermissions"] ?? UserPermission.None);
             return (usersPermissions & permission) == permission;
         }
     }
@@ -118,6 +118,16 @@ namespace MivaTo
             get { return Request.Params["ResidentID"]; }
         }
         #endregion
+
+        /// <summary>
+        /// Encodes a value for a single-quoted string in a javascript: link in an HTML attribute: the
+        /// browser decodes the attribute, then the link's %XX escapes, then the script's string.
+        /// </summary>
+        protected static string EncodeScriptString(object value)
+        {
+            return HttpUtility.HtmlAttributeEncode(
+                HttpUtility.JavaScriptStringEncode(Convert.ToString(value)).Replace("%", "%25"));
+        }
     }
 
     /// <summary>
@@ -157,19 +167,19 @@ namespace MivaTo
             string popUpURL = string.Format(
                 popUpTemplate,
                 EncodeUrlParameter(ResidentID),
-                Eval("type"),
+                EncodeUrlParameter(Eval("type").ToString()),
                 Eval("id"),
-                Eval("description"));
+                EncodeScriptString(Eval("description")));
 
             return popUpURL;
         }
 
-        private static string EncodeUrlParameter(string value)
+        protected static string EncodeUrlParameter(string value)
         {
             if (value == null)
                 return string.Empty;
 
-            return HttpUtility.UrlEncode(value).Replace("'", "%27");
+            return EncodeScriptString(HttpUtility.UrlEncode(value));
         }
         #region Order Hold Related
 

@@ -94,6 +94,7 @@ namespace MivaTo {
 
             // kick off a databind to reload the values for the resident drop down
             this.ddlResidents.DataBind();
+            CheckLabelNoFileExistsVisible();
         }
 
         // occurs when the user changes the report type
@@ -278,7 +279,7 @@ namespace MivaTo {
         private void SendPDFFileToClient(string fileName, string fileNameToSendToClient)
         {
             // Write the file to the Response
-            FileStream fStream = new FileStream(fileName, FileMode.Open);
+            FileStream fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
 
             byte[] bytBytes = new byte[fStream.Length];
             fStream.Read(bytBytes, 0, bytBytes.Length);
@@ -292,8 +293,9 @@ namespace MivaTo {
 
         // NOTE:  This function DELETES the zip file before it returns.
         private void SendZipFileToClient(string[] files, string fileNameToSendToClient) {
-            // get temporary zip using temporary copies of the zip
+            // get temporary zip using temporary copies of the zip, in a folder of this zip's own
             string zipFileName = GetTemporaryZipFileName();
+            string temporaryFolder = Directory.CreateDirectory(Path.ChangeExtension(zipFileName, null)).FullName;
             
             using (ZipFile zipFile = new ZipFile(zipFileName)) {
                 zipFile.UseFullyQualifiedPaths = false;
@@ -301,7 +303,7 @@ namespace MivaTo {
                 int i = 0;
                 List<string> temporarilyCreatedFiles = new List<string>(files.Length);
                 foreach (string fileToZip in files) {
-                    string temporaryFileName = Path.Combine(MapPath("~/Temp"), string.Format("{0}_{1}", (++i).ToString("0000#"), Path.GetFileName(fileToZip)));
+                    string temporaryFileName = Path.Combine(temporaryFolder, string.Format("{0}_{1}", (++i).ToString("0000#"), Path.GetFileName(fileToZip)));
                     File.Copy(fileToZip, temporaryFileName, true);
                     temporarilyCreatedFiles.Add(temporaryFileName);
 
@@ -326,6 +328,10 @@ namespace MivaTo {
                             File.Delete(fileName);
                         } catch {
                         }
+                    }
+                    try {
+                        Directory.Delete(temporaryFolder);
+                    } catch {
                     }
                 }
             }

@@ -57,7 +57,7 @@ namespace MivaTo
             if (value == null)
                 return string.Empty;
 
-            return HttpUtility.UrlEncode(value).Replace("'", "%27");
+            return EncodeScriptString(HttpUtility.UrlEncode(value));
         }
 
         protected string GeneratePopUpURL()
@@ -67,7 +67,7 @@ namespace MivaTo
                 popUpTemplate,
                 EncodeUrlParameter(ResidentID),
                 Eval("id"),
-                Eval("question"));
+                EncodeScriptString(Eval("question")));
 
             return popUpURL;
         }

@@ -71,12 +71,12 @@ namespace MivaTo
             }
         }
 
-        private static string EncodeUrlParameter(string value)
+        private new static string EncodeUrlParameter(string value)
         {
             if (value == null)
                 return string.Empty;
 
-            return HttpUtility.UrlEncode(value).Replace("'", "%27");
+            return EncodeScriptString(HttpUtility.UrlEncode(value));
         }
 
         #region EventHandlers

@@ -46,7 +46,8 @@ namespace MivaTo {
                     document.Load(page.MapPath(GetDataSourceFileName(page, id, dt)));
                     fileAccessedSuccessfully = true;
                 } catch (IOException ex) {
-                    if (ex.Message.ToUpper().Contains("ANOTHER PROCESS")) {
+                    // the last attempt's error is thrown, so a file locked throughout is not read as empty
+                    if (ex.Message.ToUpper().Contains("ANOTHER PROCESS") && retryAttempts < RETRY_LIMIT - 1) {
                         System.Threading.Thread.Sleep(5000); // sleep for 5 seconds and try again...
                         retryAttempts += 1;
                         fileAccessedSuccessfully = false;

@@ -74,7 +74,11 @@ namespace TalveVia.Tests
                 WithPayload(new OrderUpdateWorkItem<MedicationOrder> { ID = 2 }, new MedicationOrder { id = 500, residentID = 42 }),
                 new ResidentUpdateWorkItem { ID = 3, Xml = "<Resident" },
                 new UpdateTalveViaURLWorkItem { ID = 4, TalveViaDirectory = "http://localhost:18089/" });
-            string second = WorkItemFolder("WorkItems2", WithPayload(new UserUpdateWorkItem { ID = 5 }, new User { id = 10, userName = "nurse" }));
+            string second = WorkItemFolder("WorkItems2", WithPayload(new UserUpdateWorkItem { ID = 5 }, new User { id = 10, userName = "nurse" }),
+                WithPayload(new AdminRecordUpdateWorkItem { ID = 6 }, new AdministrationRecords { AdministrationRecord = new[] { new AdministrationRecord { id = 1, residentID = 99 } } }));
+            // Resident 99's damaged file fails its record with an error text that holds a brace: logged, and the item still completes.
+            Directory.CreateDirectory(PathOf("Residents/99"));
+            File.WriteAllText(PathOf("Residents/99/AdminRecord.xml"), "<a {");
 
             WorkItemPollingEngine engine = new WorkItemPollingEngine(1, null);
             engine.Start();
@@ -86,6 +90,7 @@ namespace TalveVia.Tests
                 using (StandIn moved = new StandIn(18089, second))
                 {
                     moved.WaitFor("CompleteWorkItem appliance 1: work item 5");
+                    moved.WaitFor("CompleteWorkItem appliance 1: work item 6");
 
                     string output = root.Output;
                     int one = output.IndexOf("CompleteWorkItem appliance 1: work item 1");

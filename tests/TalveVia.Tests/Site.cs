@@ -130,7 +130,7 @@ namespace TalveVia.Tests
             }));
             DataRoot.Process(DataRoot.WithPayload(new OrderUpdateWorkItem<MedicationOrder>(), new MedicationOrder
             {
-                id = 501, residentID = 42, description = "Paracetamol 500 mg", orderType = "Medication", designation = "PRN",
+                id = 501, residentID = 42, description = "Paracetamol 500 mg (resident's own)", orderType = "Medication", designation = "PRN",
                 sig = "When in pain", alert = "No alerts", holdStartDateTime = Time(48), holdEndDateTime = Time(72)
             }));
             DataRoot.Process(DataRoot.WithPayload(new OrderUpdateWorkItem<RehabOrder>(), new RehabOrder
@@ -169,7 +169,7 @@ namespace TalveVia.Tests
                 NursingInstruction = new[]
                 {
                     new NursingInstruction { id = 1, type = "Mobility", question = "Walks with a frame?", answer = "Yes" },
-                    new NursingInstruction { id = 2, type = "Diet", question = "Thickened fluids?", answer = "Nectar thick" }
+                    new NursingInstruction { id = 2, type = "Diet", question = "Resident's fluids thickened?", answer = "Nectar thick" }
                 }
             }));
 
@@ -235,6 +235,22 @@ namespace TalveVia.Tests
             this.Html = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, this.Url + "\n" + this.Html);
             return this;
+        }
+
+        /// <summary>
+        /// The address each pop-up link opens, read as a browser runs the link: the attribute, then its
+        /// %XX escapes, then the script's quoted strings, those inside escape() URL-escaped.
+        /// </summary>
+        public string[] PopUps()
+        {
+            return this.All("href=\"javascript:popUp\\((.*?), \\d+, \\d+\\)\"").Select(link =>
+            {
+                string script = Uri.UnescapeDataString(link);
+                Match[] parts = Regex.Matches(script, "\\G(?: \\+ )?(escape\\()?'((?:[^'\\\\]|\\\\.)*)'\\)?").Cast<Match>().ToArray();
+                Assert.True(parts.Sum(part => part.Length) == script.Length, script);
+                return string.Concat(parts.Select(part => part.Groups[1].Success
+                    ? Uri.EscapeDataString(Regex.Unescape(part.Groups[2].Value)) : Regex.Unescape(part.Groups[2].Value)));
+            }).ToArray();
         }
 
         /// <summary>

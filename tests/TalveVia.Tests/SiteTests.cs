@@ -155,18 +155,20 @@ namespace TalveVia.Tests
                 browser.LogIn("nurse", "nurse").Get("Pages/AdminRecordHistory.aspx?ResidentID=42");
                 Assert.Equal(new[] { "AdminRecordDetails", "AdminRecordDetails", "RehabTreatmentDetails", "RehabTreatmentDetails", "AdminRecordDetails" },
                     browser.All("popUp\\('(\\w+)\\.aspx"));
-                Assert.Single(browser.All("popUp\\(('RehabTreatmentDetails\\.aspx\\?ResidentID=42&OrderType=Rehabilitation Clarification&OriginatingOrderID=503&)"));
+                Assert.Single(browser.PopUps(), url => url.StartsWith("RehabTreatmentDetails.aspx?ResidentID=42&OrderType=Rehabilitation+Clarification&OriginatingOrderID=503&"));
 
                 string designation = CONTENT + "ddlAdminRecordTypes";
                 browser.PostBack(designation, designation, "PRN");
-                Assert.Equal(new[] { "Paracetamol 500 mg" }, browser.All("750, 500\\)\">([^<]*)</a>"));
+                Assert.Equal(new[] { "Paracetamol 500 mg (resident's own)" }, browser.All("750, 500\\)\">([^<]*)</a>"));
+                browser.Get("Pages/" + browser.PopUps().Single());
+                Assert.Equal("Paracetamol 500 mg (resident's own) (No Schedule)", browser.All("<h3>([^<]*)</h3>").Single());
+                Assert.Equal("Past Due", browser.All("_lblStatus_\\d+\"[^>]*>([^<]*)<").Single());
 
                 browser.Get("Pages/AdminRecordDetails.aspx?ResidentID=42&OrderType=Medication&OriginatingOrderID=500&Description=Warfarin&Schedule=Daily");
                 Assert.Equal("Warfarin (Daily)", browser.All("<h3>([^<]*)</h3>").Single());
                 Assert.Equal(new[] { "Due", "Past Due", "Due In Future", "Standard", "Correction" },
                     browser.All("(?:_lblStatus_\\d+\"[^>]*|lnkButtonStatus&#39;,&#39;&#39;\\)\")>([^<]*)<"));
                 Assert.Equal("labelAlert", browser.All("class=\"(\\w+)\">Due<").Single());
-                Assert.Equal("Past Due", browser.Get("Pages/AdminRecordDetails.aspx?ResidentID=42&OriginatingOrderID=501&Description=P&Schedule=").All("_lblStatus_\\d+\"[^>]*>([^<]*)<").Single());
 
                 browser.Get("Pages/AdminRecordDetails.aspx?ResidentID=42&OriginatingOrderID=500&Description=Warfarin&Schedule=Daily");
                 browser.PostBack(browser.All("__doPostBack\\(&#39;(gridView\\$ctl\\d+\\$lnkButtonStatus)&#39;")[0]);
@@ -182,9 +184,8 @@ namespace TalveVia.Tests
             {
                 browser.LogIn("nurse", "nurse").Get("Pages/RehabTreatmentHistory.aspx?ResidentID=42");
                 Assert.Equal(new[] { "Physical therapy", "Gait training" }, browser.All("500\\)\">([^<]*)</a>"));
-                string details = browser.All("popUp\\(&#39;(RehabTreatmentDetails[^&]*&amp;OriginatingOrderID=503[^,]*)&#39;").Single();
-
-                browser.Get("Pages/" + details.Replace(" ", "%20"));
+                browser.Get("Pages/" + browser.PopUps().Single(url => url.StartsWith("RehabTreatmentDetails.aspx?ResidentID=42&OriginatingOrderID=503&")));
+                Assert.Equal("Gait training", browser.All("<h3>([^<]*)</h3>").Single());
                 Assert.Equal(new[] { "12/10/2026 (AM)", "12/11/2026 (PM)" }, browser.All("<td class=\"gridViewCell\">(\\d\\d/\\d\\d/\\d{4} \\(\\w+\\))</td>"));
                 string[] buttons = browser.All("name=\"(gridView\\$ctl\\d+\\$lnkButtonDetails)\"");
                 string detailRows = "<tr>\\s*<td>([^<]*)</td><td>[^<]*</td>\\s*</tr>";
@@ -208,11 +209,12 @@ namespace TalveVia.Tests
                 Assert.Equal(new[] { "All", "Mobility", "Diet" }, browser.All(OPTION_VALUES));
                 string type = CONTENT + "ddlNursingInstructionTypes";
                 browser.PostBack(type, type, "Diet");
-                Assert.Equal(new[] { "Thickened fluids?" }, browser.All("400\\)\">([^<]*)</a>"));
+                Assert.Equal(new[] { "Resident's fluids thickened?" }, browser.All("400\\)\">([^<]*)</a>"));
                 Assert.Contains("NursingInstructionsDetail.aspx?ResidentID=42&NursingInstructionsID=2", browser.Html);
 
-                browser.Get("Pages/NursingInstructionsDetail.aspx?ResidentID=42&NursingInstructionsID=2&Description=Thickened%20fluids%3F");
-                Assert.Equal(new[] { "Diet", "Thickened fluids?", "Nectar thick" }, browser.All("<td>([^<]*)</td>"));
+                browser.Get("Pages/" + browser.PopUps().Single());
+                Assert.Equal("Resident's fluids thickened?", browser.All("<h3>([^<]*)</h3>").Single());
+                Assert.Equal(new[] { "Diet", "Resident's fluids thickened?", "Nectar thick" }, browser.All("<td>([^<]*)</td>"));
             }
         }
 
@@ -233,6 +235,9 @@ namespace TalveVia.Tests
 
                 browser.PostBack(unit, unit, "South", resident, "", form, "0");
                 Assert.Equal(new[] { "North", "South", "", "45", "44", "0", "4", "1", "2", "3" }, browser.All(OPTION_VALUES));
+                Assert.Contains("The file does not exist.", browser.Html);
+                browser.PostBack(unit, unit, "North", resident, "", form, "0");
+                Assert.DoesNotContain("The file does not exist.", browser.Html);
 
                 string[][] downloads =
                 {

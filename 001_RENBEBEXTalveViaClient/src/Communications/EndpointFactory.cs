@@ -118,13 +118,15 @@ namespace RENBEBEX.TalveVia.Client.Communications
                         Activator.GetObject(typeof(ITalveViaRoutingService), url) as
                         ITalveViaRoutingService;
 
-                    s_versionSpecificURLRoot = remoteObject.GetTalveViaURL(s_accountID);
+                    string root = remoteObject.GetTalveViaURL(s_accountID);
 
-                    // Make sure the URL ends with a forward slash.
-                    if (!s_versionSpecificURLRoot.EndsWith("/"))
+                    // Make sure the URL ends with a forward slash before other threads can see it.
+                    if (!root.EndsWith("/"))
                     {
-                        s_versionSpecificURLRoot += "/";
+                        root += "/";
                     }
+
+                    s_versionSpecificURLRoot = root;
 
                     return true;
                 }

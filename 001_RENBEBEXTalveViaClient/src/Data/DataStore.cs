@@ -6,6 +6,7 @@ namespace RENBEBEX.TalveVia.Client.Data
 	using System.Xml;
 	using System.Xml.Serialization;
 	using System.Configuration;
+	using System.Globalization;
 
 	using RENBEBEX.TalveVia;
 	using RENBEBEX.TalveVia.Types.DataTypes;
@@ -180,9 +181,9 @@ namespace RENBEBEX.TalveVia.Client.Data
 		/// </summary>
 		protected string CreateLastUpdatedValue()
 		{
-			// The twelve-hour format with AM/PM uses the current culture, so 14:05 on 3 March is
-			// written as 03/03/yyyy 02:05 PM.
-			return DateTime.Now.ToString("MM/dd/yyyy hh:mm tt");
+			// The twelve-hour format with AM/PM, in the invariant culture: 14:05 on 3 March is
+			// written as 03/03/yyyy 02:05 PM whatever the machine's culture.
+			return DateTime.Now.ToString("MM/dd/yyyy hh:mm tt", CultureInfo.InvariantCulture);
 		}
 
 		#endregion

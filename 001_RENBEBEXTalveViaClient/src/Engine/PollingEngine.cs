@@ -44,17 +44,19 @@ namespace RENBEBEX.TalveVia.Client.Engine
 
         private void Execute(object state, bool timedOut)
         {
-            if (m_processing)
+            lock (this)
             {
-                Trace.WriteLine("PollingEngine::Execute called again while processing still ocurring, returning immediately.");
-                return;
+                if (m_processing)
+                {
+                    Trace.WriteLine("PollingEngine::Execute called again while processing still ocurring, returning immediately.");
+                    return;
+                }
+
+                m_processing = true;
             }
 
             try
             {
-                lock(this)
-                    m_processing = true;
-
                 ExecuteInternal();
             }
             catch (Exception e)

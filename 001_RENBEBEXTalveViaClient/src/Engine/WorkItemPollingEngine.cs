@@ -127,7 +127,7 @@ namespace RENBEBEX.TalveVia.Client.Engine
 
         private void MessageAgent_Errored(MessageAgent sender, MessageAgentErrorEventArgs e)
         {
-            this.LogMessage(e.IsWarning ? EventLogEntryType.Warning : EventLogEntryType.Error, e.Text);
+            this.LogMessage(e.IsWarning ? EventLogEntryType.Warning : EventLogEntryType.Error, "{0}", e.Text);
         }
 
         private void UpdateWorkItemStatus(ITalveViaService service, WorkItem item, Exception error)

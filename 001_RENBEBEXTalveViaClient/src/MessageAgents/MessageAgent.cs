@@ -6,6 +6,7 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 	using RENBEBEX.TalveVia;
 	using RENBEBEX.TalveVia.Types.DTOs;
 	using System.Configuration;
+	using System.Globalization;
 
 	/// <summary>
 	/// Abstract base class for message agents that handle work incoming server-side work requests.
@@ -74,7 +75,7 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 		/// <returns>The value that should be placed in the document's "last updated" field.</returns>
 		protected string CreateLastUpdatedValue()
 		{
-			return DateTime.Now.ToString("MM/dd/yyyy hh:mm tt");
+			return DateTime.Now.ToString("MM/dd/yyyy hh:mm tt", CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>

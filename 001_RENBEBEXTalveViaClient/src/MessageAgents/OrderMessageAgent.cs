@@ -35,7 +35,7 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
             else if (message != null)
                 orders = doc.Generic != null ? new List<Order>(doc.Generic) : new List<Order>();
             else
-                throw new ArgumentOutOfRangeException("Unsupported Order type: " + message.GetType().Name);
+                throw new ArgumentOutOfRangeException("Unsupported Order type: " + dto.GetType().Name);
 
             Order original = orders.Find(delegate(Order order)
             {

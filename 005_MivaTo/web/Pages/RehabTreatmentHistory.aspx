@@ -7,8 +7,11 @@
         <asp:GridView ID="gridView" runat="server" DataSourceID="RehabTreatmentListData" AutoGenerateColumns="false"
             OnRowDataBound="gridView_RowDataBound">
             <Columns>
-                <asp:HyperLinkField HeaderText="Order" DataTextField="description" DataNavigateUrlFields="residentID,id,description"
-                    DataNavigateUrlFormatString="javascript:popUp('RehabTreatmentDetails.aspx?ResidentID={0}&amp;OriginatingOrderID={1}&amp;Description={2}', 750, 500)" />
+                <asp:TemplateField HeaderText="Order">
+                    <ItemTemplate>
+                        <a href="javascript:popUp('RehabTreatmentDetails.aspx?ResidentID=<%# Eval("residentID") %>&OriginatingOrderID=<%# Eval("id") %>&Description=' + escape('<%# EncodeScriptString(Eval("description")) %>'), 750, 500)"><%# Eval("description") %></a>
+                    </ItemTemplate>
+                </asp:TemplateField>
                 <asp:BoundField HeaderText="Type" DataField="type" />
                 <asp:BoundField HeaderText="Start" DataField="startDate" />
             </Columns>
