@@ -128,6 +128,14 @@ namespace MivaTo
             return HttpUtility.HtmlAttributeEncode(
                 HttpUtility.JavaScriptStringEncode(Convert.ToString(value)).Replace("%", "%25"));
         }
+
+        protected static string EncodeUrlParameter(string value)
+        {
+            if (value == null)
+                return string.Empty;
+
+            return EncodeScriptString(HttpUtility.UrlEncode(value));
+        }
     }
 
     /// <summary>
@@ -174,13 +182,6 @@ namespace MivaTo
             return popUpURL;
         }
 
-        protected static string EncodeUrlParameter(string value)
-        {
-            if (value == null)
-                return string.Empty;
-
-            return EncodeScriptString(HttpUtility.UrlEncode(value));
-        }
         #region Order Hold Related
 
         protected string GetHoldStatusImage()

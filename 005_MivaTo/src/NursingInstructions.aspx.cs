@@ -52,14 +52,6 @@ namespace MivaTo
                     Eval("id"));
         }
 
-        private static string EncodeUrlParameter(string value)
-        {
-            if (value == null)
-                return string.Empty;
-
-            return EncodeScriptString(HttpUtility.UrlEncode(value));
-        }
-
         protected string GeneratePopUpURL()
         {
             string popUpTemplate = "'NursingInstructionsDetail.aspx?ResidentID={0}&NursingInstructionsID={1}&Description=' + escape('{2}')";

@@ -71,14 +71,6 @@ namespace MivaTo
             }
         }
 
-        private new static string EncodeUrlParameter(string value)
-        {
-            if (value == null)
-                return string.Empty;
-
-            return EncodeScriptString(HttpUtility.UrlEncode(value));
-        }
-
         #region EventHandlers
 
         protected void ddlOrderTypes_SelectedIndexChanged(object sender, EventArgs e)
