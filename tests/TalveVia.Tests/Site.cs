@@ -20,7 +20,7 @@ namespace TalveVia.Tests
     }
 
     /// <summary>
-    /// The MivaTo site as 005_MivaTo/run-site.sh serves it, on a copy of the web root whose
+    /// The MivaTo site as MivaTo/run-site.sh serves it, on a copy of the web root whose
     /// EncryptedData the client's own agents wrote.
     /// </summary>
     public sealed class Site : IDisposable
@@ -36,11 +36,11 @@ namespace TalveVia.Tests
             WriteData();
             m_webRoot = Path.Combine(Path.GetTempPath(), "mivato-test-web");
             DataRoot.Empty(m_webRoot);
-            Copy(Path.Combine(main, "005_MivaTo", "web"), m_webRoot);
+            Copy(Path.Combine(main, "MivaTo", "web"), m_webRoot);
             Copy(DataRoot.Root, Path.Combine(m_webRoot, "EncryptedData"));
 
             ProcessStartInfo start = new ProcessStartInfo("bash",
-                string.Format("\"{0}\" 18090 \"{1}\"", Path.Combine(main, "005_MivaTo", "run-site.sh"), m_webRoot));
+                string.Format("\"{0}\" 18090 \"{1}\"", Path.Combine(main, "MivaTo", "run-site.sh"), m_webRoot));
             start.UseShellExecute = false;
             m_host = Process.Start(start);
             using (HttpClient client = new HttpClient())
