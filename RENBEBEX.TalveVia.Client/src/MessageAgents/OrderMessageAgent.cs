@@ -50,21 +50,21 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
 
             if (message is RehabClarificationOrder)
             {
-                RehabClarificationOrder[] hack = new RehabClarificationOrder[buffer.Length];
-                buffer.CopyTo(hack, 0);
-                doc.RehabClarification = hack;
+                RehabClarificationOrder[] clarificationOrders = new RehabClarificationOrder[buffer.Length];
+                buffer.CopyTo(clarificationOrders, 0);
+                doc.RehabClarification = clarificationOrders;
             }
             else if (message is RehabOrder)
             {
-                RehabOrder[] hack = new RehabOrder[buffer.Length];
-                buffer.CopyTo(hack, 0);
-                doc.Rehab = hack;
+                RehabOrder[] rehabOrders = new RehabOrder[buffer.Length];
+                buffer.CopyTo(rehabOrders, 0);
+                doc.Rehab = rehabOrders;
             }
             else if (message is MedicationOrder)
             {
-                MedicationOrder[] hack = new MedicationOrder[buffer.Length];
-                buffer.CopyTo(hack, 0);
-                doc.Medication = hack;
+                MedicationOrder[] medicationOrders = new MedicationOrder[buffer.Length];
+                buffer.CopyTo(medicationOrders, 0);
+                doc.Medication = medicationOrders;
             }
             else if (message != null)
             {

@@ -30,14 +30,14 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
                 return;
             }
 
-            List<User> hmm = new List<User>(users.User);
-            User u = hmm.Find(user => user.id == wi.UserID);
+            List<User> userList = new List<User>(users.User);
+            User u = userList.Find(user => user.id == wi.UserID);
             if (u != null)
             {
-                hmm.Remove(u);
+                userList.Remove(u);
             }
 
-            users.User = hmm.ToArray();
+            users.User = userList.ToArray();
             // The timestamp is refreshed even when no user matched, so the file is saved anyway.
             users.lastUpdated = CreateLastUpdatedValue();
             store.Save(users);
