@@ -77,9 +77,9 @@ namespace MivaTo
 
         protected string GetAdminStatusText()
         {
-            string adminstrationStatus = Eval("administrationStatus").ToString();
+            string administrationStatus = Eval("administrationStatus").ToString();
             string type = Eval("type").ToString();
-            if (adminstrationStatus.ToUpper() == "NOT DOCUMENTED")
+            if (administrationStatus.ToUpper() == "NOT DOCUMENTED")
             {
                 DateTime windowStartOn = Convert.ToDateTime(Eval("windowStartOn"));
 
@@ -125,7 +125,7 @@ namespace MivaTo
             }
             else
             {
-                return adminstrationStatus;
+                return administrationStatus;
             }
 
         }

@@ -6,6 +6,6 @@ namespace MivaTo
         protected global::MivaTo.ResidentHeader ResidentHeader1;
         protected global::System.Web.UI.WebControls.XmlDataSource DURAlertData;
         protected global::System.Web.UI.WebControls.FormView frmViewMedication;
-        protected global::System.Web.UI.WebControls.GridView grmViewDURAlerts;
+        protected global::System.Web.UI.WebControls.GridView grdViewDURAlerts;
     }
 }

@@ -44,10 +44,10 @@ namespace MivaTo {
 
             foreach (string reportName in lsReportTypes)
             {
-                FormType shit = (FormType)Enum.Parse(typeof(FormType), reportName);
+                FormType formType = (FormType)Enum.Parse(typeof(FormType), reportName);
                 this.ddlReports.Items.Add(
-                    new ListItem(EnumDisplayTextAttribute.GetEnumDisplayText(shit), 
-                        ((int)shit).ToString()));
+                    new ListItem(EnumDisplayTextAttribute.GetEnumDisplayText(formType), 
+                        ((int)formType).ToString()));
             }
         }
         protected override void OnLoad(EventArgs e) {

@@ -98,7 +98,7 @@ namespace MivaTo
 
         #region Treatment Record Row Selection Highlighting Methods
 
-        private GridViewRow FindRowForRehabTreamentRecordID(string id)
+        private GridViewRow FindRowForRehabTreatmentRecordID(string id)
         {
             foreach (GridViewRow row in gridView.Rows)
             {
@@ -121,7 +121,7 @@ namespace MivaTo
             Style nonselectedStyle = new Style();
             nonselectedStyle.BackColor = System.Drawing.Color.White;
 
-            GridViewRow selectedRow = FindRowForRehabTreamentRecordID(id);
+            GridViewRow selectedRow = FindRowForRehabTreatmentRecordID(id);
 
             foreach (GridViewRow row in gridView.Rows)
             {
@@ -141,7 +141,7 @@ namespace MivaTo
         #region Details View Style/UI Methods
         private void ConfigureDetailsUI(bool isNoTherapy)
         {
-            ApplyUIVisibility(isNoTherapy ? (UIVisibleState)new NoTherapyVisibleState() : (UIVisibleState)new DefaultRehabTreamentVisibleState() );
+            ApplyUIVisibility(isNoTherapy ? (UIVisibleState)new NoTherapyVisibleState() : (UIVisibleState)new DefaultRehabTreatmentVisibleState() );
         }
 
         private void ApplyUIVisibility(UIVisibleState visibleState)
@@ -196,7 +196,7 @@ namespace MivaTo
             public abstract bool Comments { get; }
         }
 
-        private class DefaultRehabTreamentVisibleState : UIVisibleState
+        private class DefaultRehabTreatmentVisibleState : UIVisibleState
         {
             public override bool Comments
             {

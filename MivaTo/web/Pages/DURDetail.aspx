@@ -14,7 +14,7 @@
                 <div>SIG: <%# Eval("sig") %></div>
             </ItemTemplate>
         </asp:FormView>
-        <asp:GridView ID="grmViewDURAlerts" runat="server" DataSourceID="DURAlertData" AutoGenerateColumns="false">
+        <asp:GridView ID="grdViewDURAlerts" runat="server" DataSourceID="DURAlertData" AutoGenerateColumns="false">
             <Columns>
                 <asp:BoundField HeaderText="Severity" DataField="severity" />
                 <asp:BoundField HeaderText="Alert" DataField="alertType" />
