@@ -48,8 +48,8 @@ namespace TalveVia.Client.HttpModule
             //Check if a new session id was generated.
             if (httpApp.Session.IsNewSession)
             {
-                string Cookie = httpApp.Request.Headers["Cookie"];
-                if (Cookie != null && Cookie.ToUpper().IndexOf("ASP.NET_SESSIONID") >= 0)
+                string cookie = httpApp.Request.Headers["Cookie"];
+                if (cookie != null && cookie.ToUpper().IndexOf("ASP.NET_SESSIONID") >= 0)
                 {
                     //Not a First Request to Login.Redirect to login page with expired message
                     httpApp.Response.Redirect("~/Pages/Login.aspx?Expired=true");
