@@ -141,10 +141,10 @@ namespace RENBEBEX.TalveVia.Client.Communications
         private static string GetEndpoint(Type type)
         {
             // The interface needs exactly one ServiceInterfaceAttribute; none or several throw.
-            object [] attrs = type.GetCustomAttributes(typeof(ServiceInterfaceAttribute), false) as ServiceInterfaceAttribute[];
+            ServiceInterfaceAttribute[] attrs = type.GetCustomAttributes(typeof(ServiceInterfaceAttribute), false) as ServiceInterfaceAttribute[];
             if (attrs != null && attrs.Length == 1)
             {
-                return ((ServiceInterfaceAttribute)attrs[0]).EndpointName;
+                return attrs[0].EndpointName;
             }
 
             throw new ArgumentOutOfRangeException("Unsupported or misconfigured service interface type specified.");

@@ -108,7 +108,7 @@ namespace RENBEBEX.TalveVia.Client.MessageAgents
             get
             {
                 if (ConfigurationManager.AppSettings["MaximumAdminHxAge"] != null)
-                    return TimeSpan.FromDays((double)Int32.Parse(ConfigurationManager.AppSettings["MaximumAdminHxAge"]));
+                    return TimeSpan.FromDays(Int32.Parse(ConfigurationManager.AppSettings["MaximumAdminHxAge"]));
                 else
                     return TimeSpan.FromDays(7);
             }
