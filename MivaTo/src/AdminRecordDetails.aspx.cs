@@ -193,7 +193,7 @@ namespace MivaTo
             {
                 TableCell cell = row.Cells[SELECT_COLUMN_INDEX];
                 LinkButton b = cell.FindControl("lnkButtonStatus") as LinkButton;
-                if (b.CommandArgument.ToString() == id)
+                if (b.CommandArgument == id)
                 {
                     return row;
                 }

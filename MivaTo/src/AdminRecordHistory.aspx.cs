@@ -72,19 +72,17 @@ namespace MivaTo
 
         protected string GeneratePopUpURL()
         {
-            string url =
+            string popUpTemplate =
                 "'{0}.aspx?ResidentID={1}&OrderType={2}&OriginatingOrderID={3}&Description=' + escape('{4}') + '&Schedule=' + escape('{5}')";
 
-            url = string.Format(
-                url,
+            return string.Format(
+                popUpTemplate,
                 GenerateDetailsPageLink(),
                 EncodeUrlParameter(ResidentID),
                 EncodeUrlParameter(Eval("type").ToString()),
                 Eval("originatingOrderID"),
                 EncodeScriptString(Eval("description")),
                 EncodeScriptString(Eval("schedule")));
-
-            return url;
         }
 
         private void ApplyFilter(string type)

@@ -172,14 +172,12 @@ namespace MivaTo
         protected string GenerateOrderDetailPopUpURL()
         {
             string popUpTemplate = "'PhysicianOrderDetail.aspx?ResidentID={0}&OrderType={1}&OrderID={2}&Description=' + escape('{3}')";
-            string popUpURL = string.Format(
+            return string.Format(
                 popUpTemplate,
                 EncodeUrlParameter(ResidentID),
                 EncodeUrlParameter(Eval("type").ToString()),
                 Eval("id"),
                 EncodeScriptString(Eval("description")));
-
-            return popUpURL;
         }
 
         #region Order Hold Related

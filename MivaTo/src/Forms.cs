@@ -39,7 +39,7 @@ namespace MivaTo {
             base.OnInit(e);
 
 
-            ArrayList lsReportTypes = new ArrayList((string[])Enum.GetNames(typeof(FormType)));
+            ArrayList lsReportTypes = new ArrayList(Enum.GetNames(typeof(FormType)));
             lsReportTypes.Sort();
 
             foreach (string reportName in lsReportTypes)

@@ -55,13 +55,11 @@ namespace MivaTo
         protected string GeneratePopUpURL()
         {
             string popUpTemplate = "'NursingInstructionsDetail.aspx?ResidentID={0}&NursingInstructionsID={1}&Description=' + escape('{2}')";
-            string popUpURL = string.Format(
+            return string.Format(
                 popUpTemplate,
                 EncodeUrlParameter(ResidentID),
                 Eval("id"),
                 EncodeScriptString(Eval("question")));
-
-            return popUpURL;
         }
 
         #region EventHandlers

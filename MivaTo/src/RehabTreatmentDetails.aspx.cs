@@ -104,7 +104,7 @@ namespace MivaTo
             {
                 TableCell cell = row.Cells[SELECT_COLUMN_INDEX];
                 ImageButton btn = cell.FindControl("lnkButtonDetails") as ImageButton;
-                CommandArgument recordInfo = CommandArgument.FromString(btn.CommandArgument.ToString());
+                CommandArgument recordInfo = CommandArgument.FromString(btn.CommandArgument);
                 if (recordInfo.ID == id) 
                 {
                     return row;
@@ -141,7 +141,7 @@ namespace MivaTo
         #region Details View Style/UI Methods
         private void ConfigureDetailsUI(bool isNoTherapy)
         {
-            ApplyUIVisibility(isNoTherapy ? (UIVisibleState)new NoTherapyVisibleState() : (UIVisibleState)new DefaultRehabTreatmentVisibleState() );
+            ApplyUIVisibility(isNoTherapy ? (UIVisibleState)new NoTherapyVisibleState() : new DefaultRehabTreatmentVisibleState());
         }
 
         private void ApplyUIVisibility(UIVisibleState visibleState)

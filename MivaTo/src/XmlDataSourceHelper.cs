@@ -97,7 +97,7 @@ namespace MivaTo {
             if (type != null) {
                 ds.XPath = string.Format("//NursingInstructions/NursingInstruction[@type='{0}']", type);
             } else {
-                ds.XPath = string.Format("//NursingInstructions/NursingInstruction");
+                ds.XPath = "//NursingInstructions/NursingInstruction";
             }
         }
 
@@ -105,7 +105,7 @@ namespace MivaTo {
             if (type != null) {
                 ds.XPath = string.Format("//Orders/*[@orderType='{0}']", type);
             } else {
-                ds.XPath = string.Format("//Orders/*");
+                ds.XPath = "//Orders/*";
             }
         }
 
@@ -145,8 +145,7 @@ namespace MivaTo {
                     retVal += (retVal.Length > 0 ? " or " : string.Empty) + "@unit='" + currentUnit + "'";
                 }
                 retVal += (retVal.Length > 0 ? " or " : string.Empty) + "@unit=''";
-                retVal = string.Format("({0})", retVal);
-                return retVal;
+                return string.Format("({0})", retVal);
             } else {
                 return string.Format("@unit='{0}'", unitName);
             }
@@ -233,9 +232,9 @@ namespace MivaTo {
             }
 
             if (dt == DataType.UnitList) {
-                return string.Format("~/EncryptedData/Users/Users.xml");
+                return "~/EncryptedData/Users/Users.xml";
             } else if (dt == DataType.ResidentIndex) {
-                return string.Format("~/EncryptedData/Residents/ResidentIndex.xml");
+                return "~/EncryptedData/Residents/ResidentIndex.xml";
             } else {
                 string residentFileName = string.Format("~/EncryptedData/Residents/{0}/{1}.xml", id, typeFileName);
                 if (IsInResidentsFolder(page, residentFileName) && System.IO.File.Exists(page.MapPath(residentFileName))) {
